@@ -119,6 +119,7 @@ namespace Setup
       public Form1() 
       {
          InitializeComponent(); 
+         licenseMode = GetLicenseMode();
          QCChartVersionLabel.Text = productCodeStrings[productCode] + licenseModeStrings[licenseMode];
       } 
 
@@ -273,7 +274,7 @@ namespace Setup
                size = 65536;
                byte[] data = new byte[size]; 
 
-               string directoryName = InstallRootDir+Path.GetDirectoryName(entry.Name);
+               string directoryName = InstallRootDir+Path.GetDirectoryName(entry.Name).Replace('/', '\\');
                eliminate = false;
 
                   if ((productCode==QCChart2DProduct && entry.Name.IndexOf("QCRTGraph") >=0)

@@ -151,6 +151,30 @@ namespace Setup.Tests
       }
 
       [Test]
+      public void PartialInstallsOnlyCheckedComponents()
+      {
+         Start();
+         ((RadioButton)Find("PartialInstallRadioButton")).PerformClick();
+         ((CheckBox)Find("LibrariesCheckBox")).Checked = true;
+         Install();
+         Assert.IsTrue(Installed("lib/QCChart2Dwa.dll"));
+         Assert.IsTrue(Installed("lib/QCRTGraphwa.xml"));
+         Assert.IsFalse(Installed("docs/QCRTGraphwaManual.pdf"));
+         Assert.IsFalse(Installed("QCRTGraph/Visual CSharp/examples wa/Example.cs"));
+         Assert.IsFalse(Installed("QCRTGraph/Visual Basic/examples wa/Example.vb"));
+      }
+
+      [Test]
+      public void LicenceFileWithoutKeyStaysTrial()
+      {
+         File.WriteAllText("SetupGuid.txt", "not a key\n");
+         Start();
+         StringAssert.EndsWith(" Trial Version", Find("QCChartVersionLabel").Text);
+         Install();
+         Assert.AreEqual("3", Stored("Mode"));
+      }
+
+      [Test]
       public void TrialReinstallKeepsEarlierTime()
       {
          DateTime earlier = DateTime.Today.AddDays(-12).AddHours(3);
