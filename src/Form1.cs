@@ -252,6 +252,7 @@ namespace Setup
 
          // Read the files from the archive.
          bool flag = true;
+         using (s)
          while (flag != false) 
          {
             ZipEntry entry;
@@ -265,6 +266,11 @@ namespace Setup
                {
                   passwordFailure=true;
                   flag = false;
+               }
+               else if (s.Available != 0)
+               {
+                  // The entry that failed is still open, so the next read would fail on it again.
+                  throw;
                }
                continue;
             }
@@ -332,6 +338,7 @@ namespace Setup
                         {
                            continue;
                         }
+                        using (Out)
                         while (true) 
                         {
 
@@ -343,13 +350,12 @@ namespace Setup
                            Out.Write(data, 0, size);
                         }
 
-                        Out.Close();
-
                         currentFile="Unzipping - "+filename;
                         DisplayStatus(currentFile);
                      }
                      catch (IOException )
                      {
+                        throw;
                      }
                   }
                }
@@ -360,8 +366,6 @@ namespace Setup
             }
          }
 
-         // Dispose of the object.
-         s.Close();
          if (passwordFailure)
          {
             currentFile="Password Failure!";
@@ -399,6 +403,7 @@ namespace Setup
 
          currentFile="Searching...";
          DisplayStatus(currentFile);
+         using (s)
          while (flag != false) 
          {
             ZipEntry entry;
@@ -412,6 +417,11 @@ namespace Setup
                {
                   passwordFailure=true;
                   flag = false;
+               }
+               else if (s.Available != 0)
+               {
+                  // The entry that failed is still open, so the next read would fail on it again.
+                  throw;
                }
                continue;
             }
@@ -474,6 +484,7 @@ namespace Setup
 
                         currentFile="Unzipping - "+filename;
                         DisplayStatus(currentFile);
+                        using (Out)
                         while (true) 
                         {
 
@@ -484,11 +495,10 @@ namespace Setup
 
                            Out.Write(data, 0, size);
                         }
-
-                        Out.Close();
                      }
                      catch (IOException )
                      {
+                        throw;
                      }
                   }
                }
@@ -499,8 +509,6 @@ namespace Setup
             }
          }
 
-         // Dispose of the object.
-         s.Close();
          if (passwordFailure)
          {
             currentFile="Password Failure!";
@@ -1007,6 +1015,10 @@ namespace Setup
 
          strValue = "Installed";
          SetValue (regkey, "Install Status", strValue);
+         if (regkey != null)
+         {
+            regkey.Close();
+         }
       } 
 
       private void QuitButton_Click(object sender, System.EventArgs e)
@@ -1078,6 +1090,10 @@ namespace Setup
             {
                if (debugMode) 
                   System.Console.WriteLine("Base key resolved"); 
+            }
+            if (rkResult != null)
+            {
+               rkResult.Close();
             }
          }
          catch (Exception)
@@ -1227,6 +1243,10 @@ namespace Setup
          string install_status = "UnInstalled" ;
 
          SetValue (regkey, "Install Status", install_status);
+         if (regkey != null)
+         {
+            regkey.Close();
+         }
 
          currentFile="Done!";
          DisplayStatus(currentFile);
