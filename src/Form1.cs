@@ -177,7 +177,6 @@ namespace Setup
 
       public static void ZipFiles2(string FileToZip, string ZippedFile, int CompressionLevel)
       {
-         Crc32 crc32 = new Crc32();
          String[] filenames = Directory.GetFiles(FileToZip);
 
          // Zip up the files - If the files are large, speed might be important, 
